@@ -27,8 +27,8 @@ namespace WellaVio
 		}
 
 		/// <summary>
-		/// Slots are expected in week order. Returns the first slot after slot 0 that falls later
-		/// in the week, or on the same day and has not ended; otherwise it wraps back to slot 0.
+		/// Slots are expected in week order. Returns the first slot that falls later in the week,
+		/// or on the same day and has not ended; otherwise it wraps back to slot 0.
 		/// </summary>
 		public TimeSlot GetBestSlot(DateTime now)
 		{
@@ -38,7 +38,7 @@ namespace WellaVio
 
 			if (slots.Count == 1) return (TimeSlot)slots[0];
 
-			for (int i = 1;i < slots.Count;i++)
+			for (int i = 0;i < slots.Count;i++)
 			{
 				TimeSlot t = (TimeSlot)slots[i];
 				if (t.DayOfWeek > day) return t;

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using System.IO;
+using WellaVio.Plugins;
 
 namespace WellaVio
 {

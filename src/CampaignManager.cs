@@ -25,9 +25,9 @@ namespace WellaVio
 		/// </summary>
 		public CampaignManager(XmlNodeList campaigns)
 		{
+			PlayTimer.Elapsed += new System.Timers.ElapsedEventHandler(PlayCampaign);			
 			Sync(campaigns);
 			downloadManager = new DownloadManager(this);
-			PlayTimer.Elapsed += new System.Timers.ElapsedEventHandler(PlayCampaign);			
 		}
 
 		public Campaign GetCampaign(int CampaignId)

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using MsgBox;
 using AxSHDocVw;
 
 using WellaVio.Plugins;

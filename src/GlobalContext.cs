@@ -5,15 +5,13 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Timers;
-using ZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
-
-using MsgBox;
 
 namespace WellaVio
 {
@@ -180,7 +178,7 @@ namespace WellaVio
 		public static Image MissingImage()
 		{
 			//create an empty placeholder image
-			Bitmap missingImage = new Bitmap(80,60,PixelFormat.Format16bppRgb555);
+			Bitmap missingImage = new Bitmap(80,60,PixelFormat.Format32bppRgb);
 			Graphics g =  Graphics.FromImage(missingImage);
 
 			g.FillRectangle(

@@ -1,0 +1,10 @@
+namespace WellaVio
+{
+	public class StringUtility
+	{
+		public static bool IsEmpty(string s)
+		{
+			return s == null || s == "";
+		}
+	}
+}
