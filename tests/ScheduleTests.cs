@@ -21,6 +21,11 @@ namespace WellaVio.Tests
 			Assert.Equal(new DateTime(2026, 12, 14, 10, 0, 0).Ticks, schedule.NextPlayTime(sunday.Ticks));
 			Assert.Equal(mondayInSlot.Ticks, schedule.NextPlayTime(mondayInSlot.Ticks));
 			Assert.Equal(new DateTime(2026, 12, 21, 10, 0, 0).Ticks, schedule.NextPlayTime(thursday.Ticks));
+
+			// A lone slot that has ended today comes back next week.
+			AdvancedSchedule weekly = new AdvancedSchedule();
+			weekly.AddTimeSlot(new TimeSlot(new DateTime(2024, 1, 1, 10, 0, 0), new DateTime(2024, 1, 1, 11, 0, 0)));
+			Assert.Equal(new DateTime(2026, 12, 21, 10, 0, 0).Ticks, weekly.NextPlayTime(new DateTime(2026, 12, 14, 11, 30, 0).Ticks));
 		}
 	}
 }
