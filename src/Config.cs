@@ -12,12 +12,12 @@ namespace WellaVio
 	{
 		private XmlDocument doc;
 
-		public Config(XmlDocument doc)
+		private Config(XmlDocument doc)
 		{
 			this.doc = doc;
 		}
 
-		public static string FilePath
+		private static string FilePath
 		{
 			get { return Path.Combine(GlobalContext.ApplicationDataDirectory, GlobalContext.CONFIG_FILE_NAME); }
 		}
