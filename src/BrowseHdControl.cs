@@ -203,6 +203,7 @@ namespace WellaVio
 			{ 
 				
 			}
+			im1.Dispose();
 
 			// The buttons go below whichever is taller, the thumbnail or the description.
 			int movheight = MovieImage.Height > LblDescription.Height ? MovieImage.Height : LblDescription.Height;
@@ -217,10 +218,11 @@ namespace WellaVio
 			
 			Bitmap b = new Bitmap(this.Width,this.Height,System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 			Graphics g = Graphics.FromImage(b);
-			g.FillRectangle(new SolidBrush(System.Drawing.Color.White),0,0,b.Width,b.Height);
+			g.FillRectangle(Brushes.White,0,0,b.Width,b.Height);
 			// The border is drawn at width and height minus 1 so that its right and bottom edges
 			// fall inside the bitmap.
-			g.DrawRectangle(new Pen(new SolidBrush(Color.Gray)),0,0,b.Width -1, b.Height -1);
+			g.DrawRectangle(Pens.Gray,0,0,b.Width -1, b.Height -1);
+			g.Dispose();
 			
 			BackgroundImage = b;
 

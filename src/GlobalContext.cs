@@ -182,21 +182,23 @@ namespace WellaVio
 			Graphics g =  Graphics.FromImage(missingImage);
 
 			g.FillRectangle(
-				new SolidBrush(Color.White),
+				Brushes.White,
 				0,
 				0,
 				missingImage.Width,
 				missingImage.Height);
 
 			g.DrawRectangle(
-				new Pen(new SolidBrush(Color.Gray)),
+				Pens.Gray,
 				0,
 				0,
 				missingImage.Width -1 ,
 				missingImage.Height-1);
 
 			Font font = new Font("Arial", 8);
-			g.DrawString("Missing Image", font, new SolidBrush(Color.Black), new Point(1,25));
+			g.DrawString("Missing Image", font, Brushes.Black, new Point(1,25));
+			font.Dispose();
+			g.Dispose();
 
 			return(missingImage);
 		}
@@ -355,6 +357,7 @@ namespace WellaVio
 				// Value names are stored upper-cased, and RegistryRead upper-cases too, so the two
 				// match.
 				Key.SetValue(KeyName.ToUpper(), Value);
+				Key.Close();
 				return true; 
 			} 
 			catch
@@ -381,6 +384,7 @@ namespace WellaVio
 				// Deletes the name as given, without upper-casing. A missing value throws, which
 				// the catch below turns into false.
 				Key.DeleteValue(KeyName);
+				Key.Close();
 				return true; 
 			} 
 			catch
@@ -409,6 +413,10 @@ namespace WellaVio
 			catch
 			{
 				return null;
+			}
+			finally
+			{
+				Key.Close();
 			}
 		}
 	}
