@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Timers;
+using System.Runtime.CompilerServices;
 
 namespace WellaVio
 {
@@ -46,6 +47,10 @@ namespace WellaVio
 			LastPlay = System.DateTime.Now.Ticks;
 		}
 
+		/// <summary>
+		/// Holds this manager's lock, as ScheduleMovie and the download manager do.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void Sync(XmlNodeList Campaigns)
 		{
 			foreach (XmlElement campaignXml in Campaigns)
@@ -67,8 +72,8 @@ namespace WellaVio
 					}
 					Campaign newCampaign = new Campaign(this,campaignXml);
 					// The stage carries over to the replacement, and that assignment also persists
-					// it.
-					newCampaign.Stage = c.Stage;
+					// it. A download that was under way starts again for the replacement.
+					newCampaign.Stage = (StageType.DOWNLOAD_IN_PROGRESS == c.Stage) ? StageType.INITIALIZED : c.Stage;
 					CampaignTable[id] = newCampaign;
 				}
 			}
@@ -79,6 +84,7 @@ namespace WellaVio
 			ScheduleMovie();
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void ScheduleMovie()
 		{
 			long spacing = GlobalContext.CurrentConfig.CampaignSpacing;
@@ -111,9 +117,10 @@ namespace WellaVio
 
 				NextCampaign = nextCampaign;
 				// The timer fires once; the next play is rescheduled by calling ScheduleMovie
-				// again.
+				// again. A wait longer than the timer takes is cut to its limit; the hourly Sync
+				// sets it afresh long before then.
 				PlayTimer.AutoReset = false;
-				PlayTimer.Interval = waitTime;
+				PlayTimer.Interval = Math.Min(waitTime, int.MaxValue);
 				PlayTimer.Start();
 			}
 		}

@@ -14,7 +14,8 @@ namespace WellaVio
 	{
 		/// <summary>
 		/// Threads keyed by CampaignId; an entry exists only from SetupThreading until the download
-		/// completes or fails.
+		/// completes or fails, or its campaign is killed. The table, the running flag and the failed
+		/// campaign are kept under the campaign manager's lock, which its Sync also takes.
 		/// </summary>
 		private CampaignManager campaignManager;
 		private Hashtable threadTable = new Hashtable();
@@ -38,9 +39,12 @@ namespace WellaVio
 
 		public void Notify()
 		{
-			if(! running)
+			lock(campaignManager)
 			{
-				StartDownloadThread();
+				if(! running)
+				{
+					StartDownloadThread();
+				}
 			}
 		}
 
@@ -50,10 +54,13 @@ namespace WellaVio
 		/// </summary>
 		private void FailDelayTimer_Elapsed(object source, ElapsedEventArgs e)
 		{
-			if(NextFailedCampaign != null)
+			lock(campaignManager)
 			{
-				NextFailedCampaign.Stage = StageType.INITIALIZED;
-				Notify();
+				if(NextFailedCampaign != null)
+				{
+					NextFailedCampaign.Stage = StageType.INITIALIZED;
+					Notify();
+				}
 			}
 		}
 
@@ -95,11 +102,12 @@ namespace WellaVio
 				}
 			}
 
-			// Delay is 2^FailCount minutes: FailCount 1 gives 2 minutes, 3 gives 8 minutes.
+			// Delay is 2^FailCount minutes: FailCount 1 gives 2 minutes, 3 gives 8 minutes. From
+			// FailCount 16 on it stays at the timer's longest interval, about 24.8 days.
 			if(NextFailedCampaign != null)
 			{
-				//calculate exponential delay, starting at one minute
-				FailDelayTimer.Interval = (Math.Pow(2, MinFailCount) * 60 * 1000);
+				//calculate exponential delay
+				FailDelayTimer.Interval = Math.Min(Math.Pow(2, MinFailCount) * 60 * 1000, int.MaxValue);
 				FailDelayTimer.Start();
 			}
 			
@@ -120,12 +128,14 @@ namespace WellaVio
 			}
 
 			// Only a running thread is aborted, and clearing the flag lets the next Notify start
-			// another download.
+			// another download. The entry goes either way, so the replacing campaign gets a thread
+			// of its own.
 			if(ThreadState.Running == thread.ThreadState )
 			{
 				thread.Abort();
 				running = false;
 			}
+			threadTable.Remove(CampaignId);
 
 			return true;
 		}
@@ -165,18 +175,21 @@ namespace WellaVio
 		/// </summary>
 		private void DownloadFailed(Campaign c)
 		{
-			c.FailCount ++;
-
-			if(c != null)
+			lock(campaignManager)
 			{
-				lock(c)
-				{
-					c.Stage = StageType.DOWNLOAD_FAILED;
-				}
-			}
+				c.FailCount ++;
 
-			threadTable.Remove(c.CampaignId);
-			StartDownloadThread();
+				if(c != null)
+				{
+					lock(c)
+					{
+						c.Stage = StageType.DOWNLOAD_FAILED;
+					}
+				}
+
+				threadTable.Remove(c.CampaignId);
+				StartDownloadThread();
+			}
 		}
 
 		/// <summary>
@@ -185,17 +198,20 @@ namespace WellaVio
 		/// </summary>
 		private void DownloadComplete(Campaign c)
 		{
-			if(c != null)
+			lock(campaignManager)
 			{
-				lock(c)
+				if(c != null)
 				{
-					c.Stage = StageType.QUEUED_FOR_PLAY;
+					lock(c)
+					{
+						c.Stage = StageType.QUEUED_FOR_PLAY;
+					}
 				}
-			}
 			
-			threadTable.Remove(c.CampaignId);
-			StartDownloadThread();
-			campaignManager.ScheduleMovie();
+				threadTable.Remove(c.CampaignId);
+				StartDownloadThread();
+				campaignManager.ScheduleMovie();
+			}
 		}
 	}
 }

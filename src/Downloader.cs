@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace WellaVio
@@ -22,7 +23,8 @@ namespace WellaVio
 		}
 
 		/// <summary>
-		/// Any failure, of the fetch or of the archive, goes to FailedCallback.
+		/// Any failure, of the fetch or of the archive, goes to FailedCallback; a download aborted
+		/// by DownloadManager.KillCampaign is not reported.
 		/// </summary>
 		public void Download()
 		{
@@ -39,7 +41,10 @@ namespace WellaVio
 			}
 			catch
 			{
-				FailedCallback(campaign);
+				if ((Thread.CurrentThread.ThreadState & ThreadState.AbortRequested) == 0)
+				{
+					FailedCallback(campaign);
+				}
 				return;
 			}
 			CompleteCallback(campaign);

@@ -127,15 +127,19 @@ namespace WellaVio
 		{
 			this.movieList.Controls.Clear();
 			int y = 0;
-			foreach (Campaign c in GlobalContext.campaignManager.CampaignTable.Values)
+			// The manager's lock keeps its Sync from changing the table under the loop.
+			lock (GlobalContext.campaignManager)
 			{
-				if (c.Stage == StageType.QUEUED_FOR_PLAY || c.Stage == StageType.PLAYING || c.Stage == StageType.PLAYED)
+				foreach (Campaign c in GlobalContext.campaignManager.CampaignTable.Values)
 				{
-					BrowseHdControl row = new BrowseHdControl();
-					row.LoadCampaign(c, this);
-					row.Top = y;
-					this.movieList.Controls.Add(row);
-					y += row.Height;
+					if (c.Stage == StageType.QUEUED_FOR_PLAY || c.Stage == StageType.PLAYING || c.Stage == StageType.PLAYED)
+					{
+						BrowseHdControl row = new BrowseHdControl();
+						row.LoadCampaign(c, this);
+						row.Top = y;
+						this.movieList.Controls.Add(row);
+						y += row.Height;
+					}
 				}
 			}
 		}

@@ -14,7 +14,7 @@ namespace WellaVio.Tests
 		{
 			Config config = TestData.WithCampaigns(
 				"<Campaign id=\"5\"><Stage>QUEUED_FOR_PLAY</Stage><PlayStart>0</PlayStart></Campaign>" +
-				"<Campaign id=\"6\"><Stage>QUEUED_FOR_PLAY</Stage><PlayStart>" + TestData.Tomorrow + "</PlayStart></Campaign>");
+				"<Campaign id=\"6\"><Stage>QUEUED_FOR_PLAY</Stage><PlayStart>" + TestData.InTwoMonths + "</PlayStart></Campaign>");
 			GlobalContext.Mainform = new MainForm();
 			IntPtr handle = GlobalContext.Mainform.Handle;
 			Player.AlertTime = 0;

@@ -29,15 +29,26 @@ namespace WellaVio.Tests
 		public static Config WithCampaigns(string campaigns)
 		{
 			NewDataFolder();
+			return Resend(campaigns);
+		}
+
+		/// <summary>
+		/// The web service's config as a refresh takes it in.
+		/// </summary>
+		public static Config Resend(string campaigns)
+		{
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml("<Config><Campaigns>" + campaigns + "</Campaigns></Config>");
 			GlobalContext.CurrentConfig.Update(doc.DocumentElement);
 			return GlobalContext.CurrentConfig;
 		}
 
-		public static string Tomorrow
+		/// <summary>
+		/// Further ahead than the longest interval a timer takes, here or under Mono.
+		/// </summary>
+		public static string InTwoMonths
 		{
-			get { return DateTime.Now.AddDays(1).Ticks.ToString(); }
+			get { return DateTime.Now.AddMonths(2).Ticks.ToString(); }
 		}
 	}
 }
