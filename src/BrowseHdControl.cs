@@ -15,7 +15,6 @@ namespace WellaVio
 		private System.Windows.Forms.PictureBox PicSaveButton;
 		private MainForm mainForm;
 		private Campaign campaign;
-		private string CampaignID = "";
 
 		/// <summary>
 		/// Required designer variable.
@@ -127,9 +126,6 @@ namespace WellaVio
 			campaign = c;
 			mainForm = mf;
 			int y = 8;
-
-			DirectoryInfo campaignInfo = new DirectoryInfo(c.CampaignPath);
-	
 
 			LblDescription.Top = y;
 			LblDescription.Text = c.Description;
@@ -253,7 +249,6 @@ namespace WellaVio
 			// If the file name is not an empty string open it for saving.
 			if(sfd.FileName != "")
 			{
-				string filename = CampaignID + ".wmv";
 				string tempSave = sfd.FileName;
 				
 				try

@@ -110,7 +110,6 @@ namespace WellaVio
 				if (nextTime < now) nextTime = now;
 				// Keeps at least the configured spacing after the last play.
 				if (LastPlay + spacing > nextTime) nextTime = LastPlay + spacing;
-				DateTime dt = new DateTime(nextTime);
 				// Converts ticks to milliseconds, plus 1 so the interval is never zero. For
 				// example, 25,000,000 ticks gives 2,501 ms.
 				long waitTime = (nextTime - now)/10000 + 1;

@@ -329,16 +329,14 @@ namespace WellaVio
 
 		private static bool KillProcess(string processName)
 		{
-			Process proc = new Process();
-
 			try{
 				Process[] p = Process.GetProcessesByName(processName);
-				foreach(Process proc2 in p)
+				foreach(Process proc in p)
 				{
 					// Asks the process to close politely and kills it only when it has no window
 					// to take that request.
-					if(! proc2.CloseMainWindow()){
-						proc2.Kill();
+					if(! proc.CloseMainWindow()){
+						proc.Kill();
 					}
 				}
 			}catch{
