@@ -182,7 +182,7 @@ namespace WellaVio
 
 				// Scales the image to 80 pixels wide while keeping its proportions. For example,
 				// 320x240 gives a ratio of 4, so the thumbnail is 80x60.
-				float ratio = float.Parse(imgWidth.ToString()) / float.Parse(maxWidth.ToString());
+				float ratio = (float)imgWidth / maxWidth;
 				float newHeight = imgHeight / ratio;
 				int iNewHeight = Convert.ToInt32(newHeight);
 				// GetThumbnailImage requires an abort callback; this one always returns false, so
@@ -249,13 +249,11 @@ namespace WellaVio
 			// If the file name is not an empty string open it for saving.
 			if(sfd.FileName != "")
 			{
-				string tempSave = sfd.FileName;
-				
 				try
 				{
 					// Copies the downloaded movie to the chosen path and overwrites any existing
 					// file there.
-					System.IO.File.Copy(campaign.CampaignMoviePath,tempSave,true);
+					System.IO.File.Copy(campaign.CampaignMoviePath,sfd.FileName,true);
 				}
 				catch
 				{
