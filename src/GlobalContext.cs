@@ -120,8 +120,8 @@ namespace WellaVio
 			}
 		}
 
-		// indicates that we need to reset the tuner filters
-		// for the HD Channel Numbers.
+		// indicates that a campaign was unpacked and the main window
+		// needs to reload its list of BrowseHdControls.
 		public static bool IsTimeToSynchHdControls = false;
 
 		/// <summary>
