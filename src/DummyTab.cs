@@ -24,7 +24,7 @@ namespace WellaVio
 			InitializeComponent();
 		}
 		
-		#region ITab members
+		#region ITabControl members
 		/// <summary>
 		/// False means the tab does not need web navigation controls.
 		/// </summary>
